@@ -8,7 +8,6 @@ using System.Text;
 using System.Windows.Forms;
 using System.Xml;
 using bibtex.parser;
-using bibtex.expansions;
 using bibtex.dom;
 using Microsoft.Office.Interop.Word;
 using Microsoft.Office.Tools.Ribbon;
