@@ -149,9 +149,9 @@ namespace WordBibliographyAddin
                         {
                             BibtexAbstractValue value = null;
 
-                            // The tag comes from the clock down to hundredths of a second, so two
-                            // entries built within the same hundredth get the same tag.
-                            xmlStr += "<b:Tag>Bib" + DateTime.Now.ToString("yyyyMMddHmmssff") + "</b:Tag>";
+                            // The tag comes from the clock down to hundredths of a second and the
+                            // entry's position in the file, so each tag of an import is unique.
+                            xmlStr += "<b:Tag>Bib" + DateTime.Now.ToString("yyyyMMddHmmssff") + "_" + i + "</b:Tag>";
                             // The whole author field goes into a single Last name with First left
                             // empty, so a list such as "A and B" becomes one person.
                             value = entry.getFieldValue("author"); if (value != null) xmlStr += "<b:Author><b:Author><b:NameList><b:Person><b:Last>" + CleanText(value.toString()) + "</b:Last><b:First></b:First></b:Person></b:NameList></b:Author></b:Author>";

@@ -158,10 +158,11 @@ namespace WordBibliographyAddin.Tests
             string bib = Path.Combine(wordPath, "sources.bib");
             File.WriteAllText(bib, "Text before. @string{acm = \"ACM\"}\n"
                 + "@Article{knuth, AUTHOR = {Knuth, {D}onald}, Title = \"Art & {Craft}\", year = 1968, Review = {7}, pages = {1--9}},\n"
-                + "@book{wirth, title = {Algorithms}, publisher = acm # {Press}, volume = \"2\"}");
+                + "@book{wirth, title = {Algorithms}, publisher = acm # {Press}, volume = \"2\"}\n@misc{, title = {Third}}");
             RunInWord(() => Click(ribbon.btnImportSources, bib));
             string[] sources = WordApplication.Instance.Bibliography.Sources.Cast<Microsoft.Office.Interop.Word.Source>().Select(source => source.XML).ToArray();
-            Assert.Equal(2, sources.Length);
+            Assert.Equal(3, sources.Length);
+            Assert.Equal(3, sources.Select(source => source.Split(new[] { "<b:Tag>", "</b:Tag>" }, StringSplitOptions.None)[1]).Distinct().Count());
             foreach (string field in new[] { "<b:Last>Knuth, Donald</b:Last>", "<b:Title>Art &amp; Craft</b:Title>", "<b:Year>1968</b:Year>", "<b:Issue>7</b:Issue>", "<b:Pages>1--9</b:Pages>" })
                 Assert.Contains(field, sources[0]);
             Assert.Contains("<b:Publisher>acm # Press</b:Publisher><b:Volume>2</b:Volume>", sources[1]);
