@@ -169,14 +169,14 @@ namespace WordBibliographyAddin
 
                             xmlStr += "</b:Source>";
 
-                            // A source that Word rejects is dropped silently; the loop goes on to
-                            // the next entry.
+                            // A source that Word rejects is reported with Word's message; the loop
+                            // goes on to the next entry.
                             try
                             {
                                 WordApplication.Instance.Bibliography.Sources.Add(xmlStr);
                                 count++;
                             }
-                            catch (Exception) { }
+                            catch (Exception exc) { Utils.ShowKryptonDialog("An error has occurred", exc.Message, MessageBoxIcon.Error); }
                         }
                     }
 
@@ -215,7 +215,7 @@ namespace WordBibliographyAddin
                         // Every source is written as @article, whatever its type is in Word.
                         sb.Append("@article{");
                         if (sIndex != -1)
-                            sb.AppendLine(xml.Substring(sIndex + 7, eIndex - sIndex - 7) + ",");
+                            sb.AppendLine(System.Net.WebUtility.HtmlDecode(xml.Substring(sIndex + 7, eIndex - sIndex - 7)) + ",");
                         else
                             sb.AppendLine(",");
 
@@ -225,50 +225,50 @@ namespace WordBibliographyAddin
                         eIndex = xml.IndexOf("</b:Last>");
                         if (sIndex != -1)
                         {
-                            string author = xml.Substring(sIndex + 8, eIndex - sIndex - 8);
+                            string author = System.Net.WebUtility.HtmlDecode(xml.Substring(sIndex + 8, eIndex - sIndex - 8));
                             sIndex = xml.IndexOf("<b:First>");
                             eIndex = xml.IndexOf("</b:First>");
                             // The output is "Last,First", which follows BibTeX's "Last, First"
                             // name order.
-                            if (sIndex != -1) author += "," + xml.Substring(sIndex + 9, eIndex - sIndex - 9);
+                            if (sIndex != -1) author += "," + System.Net.WebUtility.HtmlDecode(xml.Substring(sIndex + 9, eIndex - sIndex - 9));
                             sb.AppendLine("author = {" + author + "},");
                         }
 
                         sIndex = xml.IndexOf("<b:Title>");
                         eIndex = xml.IndexOf("</b:Title>");
-                        if (sIndex != -1) sb.AppendLine("title = {" + xml.Substring(sIndex + 9, eIndex - sIndex - 9) + "},");
+                        if (sIndex != -1) sb.AppendLine("title = {" + System.Net.WebUtility.HtmlDecode(xml.Substring(sIndex + 9, eIndex - sIndex - 9)) + "},");
 
                         sIndex = xml.IndexOf("<b:JournalName>");
                         eIndex = xml.IndexOf("</b:JournalName>");
-                        if (sIndex != -1) sb.AppendLine("journal = {" + xml.Substring(sIndex + 15, eIndex - sIndex - 15) + "},");
+                        if (sIndex != -1) sb.AppendLine("journal = {" + System.Net.WebUtility.HtmlDecode(xml.Substring(sIndex + 15, eIndex - sIndex - 15)) + "},");
 
                         sIndex = xml.IndexOf("<b:Month>");
                         eIndex = xml.IndexOf("</b:Month>");
-                        if (sIndex != -1) sb.AppendLine("month = {" + xml.Substring(sIndex + 9, eIndex - sIndex - 9) + "},");
+                        if (sIndex != -1) sb.AppendLine("month = {" + System.Net.WebUtility.HtmlDecode(xml.Substring(sIndex + 9, eIndex - sIndex - 9)) + "},");
 
                         sIndex = xml.IndexOf("<b:City>");
                         eIndex = xml.IndexOf("</b:City>");
-                        if (sIndex != -1) sb.AppendLine("city = {" + xml.Substring(sIndex + 8, eIndex - sIndex - 8) + "},");
+                        if (sIndex != -1) sb.AppendLine("city = {" + System.Net.WebUtility.HtmlDecode(xml.Substring(sIndex + 8, eIndex - sIndex - 8)) + "},");
 
                         sIndex = xml.IndexOf("<b:Year>");
                         eIndex = xml.IndexOf("</b:Year>");
-                        if (sIndex != -1) sb.AppendLine("year = {" + xml.Substring(sIndex + 8, eIndex - sIndex - 8) + "},");
+                        if (sIndex != -1) sb.AppendLine("year = {" + System.Net.WebUtility.HtmlDecode(xml.Substring(sIndex + 8, eIndex - sIndex - 8)) + "},");
 
                         sIndex = xml.IndexOf("<b:Publisher>");
                         eIndex = xml.IndexOf("</b:Publisher>");
-                        if (sIndex != -1) sb.AppendLine("publisher = {" + xml.Substring(sIndex + 13, eIndex - sIndex - 13) + "},");
+                        if (sIndex != -1) sb.AppendLine("publisher = {" + System.Net.WebUtility.HtmlDecode(xml.Substring(sIndex + 13, eIndex - sIndex - 13)) + "},");
 
                         sIndex = xml.IndexOf("<b:Volume>");
                         eIndex = xml.IndexOf("</b:Volume>");
-                        if (sIndex != -1) sb.AppendLine("volume = {" + xml.Substring(sIndex + 10, eIndex - sIndex - 10) + "},");
+                        if (sIndex != -1) sb.AppendLine("volume = {" + System.Net.WebUtility.HtmlDecode(xml.Substring(sIndex + 10, eIndex - sIndex - 10)) + "},");
 
                         sIndex = xml.IndexOf("<b:Issue>");
                         eIndex = xml.IndexOf("</b:Issue>");
-                        if (sIndex != -1) sb.AppendLine("review = {" + xml.Substring(sIndex + 9, eIndex - sIndex - 9) + "},");
+                        if (sIndex != -1) sb.AppendLine("review = {" + System.Net.WebUtility.HtmlDecode(xml.Substring(sIndex + 9, eIndex - sIndex - 9)) + "},");
 
                         sIndex = xml.IndexOf("<b:Pages>");
                         eIndex = xml.IndexOf("</b:Pages>");
-                        if (sIndex != -1) sb.AppendLine("pages = {" + xml.Substring(sIndex + 9, eIndex - sIndex - 9) + "},");
+                        if (sIndex != -1) sb.AppendLine("pages = {" + System.Net.WebUtility.HtmlDecode(xml.Substring(sIndex + 9, eIndex - sIndex - 9)) + "},");
 
                         // Each entry is closed with "}," and the trailing comma is kept on the
                         // last entry as well.
