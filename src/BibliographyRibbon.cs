@@ -137,14 +137,12 @@ namespace WordBibliographyAddin
                     java.util.List entries = bibtex.getEntries();
                     for (int i = 0; i < entries.size(); i++)
                     {
-                        // The list can also hold nodes that are not entries; the cast to
-                        // BibtexEntry below skips those.
-                        BibtexNode node = (BibtexNode)entries.get(i);
-
                         // Xml fragment string to be added into WordApplication.Instance.Bibliography.Sources
                         string xmlStr = "<b:Source xmlns:b=\"http://schemas.microsoft.com/office/word/2004/10/bibliography\">";
 
-                        BibtexEntry entry = node as BibtexEntry;
+                        // The list can also hold nodes that are not entries; the cast to
+                        // BibtexEntry skips those.
+                        BibtexEntry entry = entries.get(i) as BibtexEntry;
                         if (entry != null)
                         {
                             BibtexAbstractValue value = null;
