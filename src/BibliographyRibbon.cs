@@ -303,13 +303,13 @@ namespace WordBibliographyAddin
 
                 if (dlg.ShowDialog() == DialogResult.OK)
                 {
-                    string source = Path.GetFileName(dlg.FileName);
+                    string destination = Path.GetFileName(dlg.FileName);
                     // The chosen file is copied into the styles folder under its own name,
                     // replacing any style of that name.
-                    source = Path.Combine(Utils.GetWordBibliographyStylesFolder(), source);
+                    destination = Path.Combine(Utils.GetWordBibliographyStylesFolder(), destination);
                     try
                     {
-                        File.Copy(dlg.FileName, source, true);
+                        File.Copy(dlg.FileName, destination, true);
                         // Word reads the styles folder only at startup, so the new style appears
                         // after Word is restarted.
                         Utils.ShowKryptonDialog("Restart Microsoft Word", "In order for your changes to take effect, please restart Microsoft Word.", MessageBoxIcon.Information);
